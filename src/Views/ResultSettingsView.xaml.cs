@@ -1,0 +1,95 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Editors;
+using Brimerel.MIP.UI.SettingsModule.ViewModels;
+
+namespace Brimerel.MIP.UI.SettingsModule.Views
+{
+    /// <summary>
+    /// Interaction logic for ResultSettingsView.xaml
+    /// </summary>
+    public partial class ResultSettingsView
+    {
+        /// <summary>
+        /// Cached copy of the view model's number formats; written back only when the view unloads,
+        /// so edits do not reach it while the view is shown.
+        /// </summary>
+        private NumberFormatSettingsViewModel _nvm;
+
+        private int _photometricDataNumberFormat;
+        private int _fluorometricDataNumberFormat;
+        private int _trfDataNumberFormat;
+        private int _luminescenceDataNumberFormat;
+        private int _alphaScreenDataNumberFormat;
+        private int _calculatedDataNumberFormat;
+
+
+        /// <summary>
+        /// Parameterless constructor leaves _nvm null, so unloading such an instance throws in the
+        /// Unloaded handler.
+        /// </summary>
+        public ResultSettingsView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The argument must be a ResultSettingsViewModel; any other ViewModelBase makes the cast
+        /// throw after the DataContext is already set.
+        /// </summary>
+        public  ResultSettingsView(App.WpfUI.Common.ViewModelBase viewModel) : this()
+        {
+            DataContext = viewModel;
+            _nvm = ((ResultSettingsViewModel)viewModel).NumberFormatSettings;
+        }
+
+        /// <summary>
+        /// Writes all six fields back, including ones whose spin edit never raised
+        /// EditValueChanged; such a field still holds 0 and overwrites the view model value with 0.
+        /// </summary>
+        private void ResultSettingsView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _nvm.PhotometricDataNumberFormat = _photometricDataNumberFormat;
+            _nvm.FluorometricDataNumberFormat = _fluorometricDataNumberFormat;
+            _nvm.TrfDataNumberFormat = _trfDataNumberFormat;
+            _nvm.LuminescenceDataNumberFormat = _luminescenceDataNumberFormat;
+            _nvm.AlphaScreenDataNumberFormat = _alphaScreenDataNumberFormat;
+            _nvm.CalculatedDataNumberFormat = _calculatedDataNumberFormat;
+        }
+
+
+        /// <summary>
+        /// One handler serves all six spin edits and routes by control name, so renaming an x:Name
+        /// in the XAML silently drops that value.
+        /// </summary>
+        private void SpinEdit_EditValueChanged(object sender, EditValueChangedEventArgs e)
+        {
+            // A cleared editor (null value) is stored as 0 decimal places.
+            var newValue = e.NewValue != null ? Convert.ToInt32(e.NewValue) : 0;
+            var spinEdit = (SpinEdit)e.Source;
+
+            switch (spinEdit.Name)
+            {
+                case "PhotometricDataNumberFormat":
+                    _photometricDataNumberFormat = newValue;
+                    break;
+                case "FluorometricDataNumberFormat":
+                    _fluorometricDataNumberFormat = newValue;
+                    break;
+                case "TrfDataNumberFormat":
+                    _trfDataNumberFormat = newValue;
+                    break;
+                case "LuminescenceDataNumberFormat":
+                    _luminescenceDataNumberFormat = newValue;
+                    break;
+                case "AlphaScreenDataNumberFormat":
+                    _alphaScreenDataNumberFormat = newValue;
+                    break;
+                case "CalculatedDataNumberFormat":
+                    _calculatedDataNumberFormat = newValue;
+                    break;
+            }
+        }
+    }
+}

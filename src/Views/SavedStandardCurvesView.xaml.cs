@@ -1,0 +1,142 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
+using System.Windows.Controls;
+using DevExpress.Xpf.Grid;
+using Brimerel.MIP.UI.SettingsModule.ViewModels;
+
+namespace Brimerel.MIP.UI.SettingsModule.Views
+{
+    /// <summary>
+    /// Interaction logic for SavedStandardCurvesView.xaml
+    /// </summary>
+    [SuppressMessage("StyleCop.CSharp.LayoutRules", "SA1500:CurlyBracketsForMultiLineStatementsMustNotShareLine", Justification = "Reviewed.")]
+    public partial class SavedStandardCurvesView : UserControl
+    {
+        public SavedStandardCurvesView()
+        {
+            InitializeComponent();
+        }
+
+        public SavedStandardCurvesView(StandardCurvesViewModel standardCurvesViewModel)
+        {
+            InitializeComponent();
+            DataContext = standardCurvesViewModel;
+        }
+
+        /// <summary>
+        /// Sorts curve point X and Y values numerically rather than as text, so "10" comes after
+        /// "9".
+        /// </summary>
+        private void StandardCurvePointsGridControl_CustomColumnSort(object sender, CustomColumnSortEventArgs e)
+        {
+            bool canPass = true;
+            decimal value1 = default(decimal), value2 = default(decimal);
+
+            // A null on either side orders the two rows by their source index, reversed: row 5
+            // against row 2 gives -1.
+            if (e.Value1 == null || e.Value2 == null)
+            {
+                if (e.ListSourceRowIndex1 > e.ListSourceRowIndex2)
+                {
+                    e.Result = -1;
+                }
+                else
+                {
+                    e.Result = 1;
+                }
+            }
+            else
+            {
+                // Values are parsed with the invariant culture, so "1.5" reads as one and a half
+                // whatever the user's locale.
+                try
+                {
+                    value1 = decimal.Parse(e.Value1 as string, NumberStyles.Any, CultureInfo.InvariantCulture);
+                    value2 = decimal.Parse(e.Value2 as string, NumberStyles.Any, CultureInfo.InvariantCulture);
+                }
+                catch
+                {
+                    // An unparsable value on either side puts the first row first, which can make
+                    // the order depend on comparison order.
+                    e.Result = -1;
+                    canPass = false;
+                }
+
+                if (canPass)
+                {
+                    if (value1 < value2)
+                    {
+                        e.Result = -1;
+                    }
+                    else if (value1 > value2)
+                    {
+                        e.Result = 1;
+                    }
+                    else
+                    {
+                        e.Result = 0;
+                    }
+                }
+            }
+
+            // Handled must be set or the grid ignores Result and falls back to its default sort.
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Sorts the creation time column by date rather than by text.
+        /// </summary>
+        private void StandardCurveGridControl_CustomColumnSort(object sender, CustomColumnSortEventArgs e)
+        {
+            bool canPass = true;
+
+            if (e.Value1 == null || e.Value2 == null)
+            {
+                if (e.ListSourceRowIndex1 > e.ListSourceRowIndex2)
+                {
+                    e.Result = -1;
+                }
+                else
+                {
+                    e.Result = 1;
+                }
+            }
+            else
+            {
+                DateTime value1 = DateTime.UtcNow, value2 = DateTime.UtcNow;
+                try
+                {
+                    // Parsed with the current culture, unlike the point values, so the stored text
+                    // must match the user's date format.
+                    value1 = DateTime.Parse(e.Value1 as string);
+                    value2 = DateTime.Parse(e.Value2 as string);
+                }
+                catch
+                {
+                    e.Result = -1;
+                    canPass = false;
+                }
+
+                if (canPass)
+                {
+                    int tml = value1.CompareTo(value2);
+                    if (tml < 0)
+                    {
+                        e.Result = -1;
+                    }
+                    else if (tml > 0)
+                    {
+                        e.Result = 1;
+                    }
+                    else
+                    {
+                        e.Result = 0;
+                    }
+                }
+            }
+
+            e.Handled = true;
+        }
+    }
+}
