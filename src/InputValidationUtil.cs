@@ -81,5 +81,25 @@ namespace Brimerel.MIP.UI.SettingsModule
 
             return true;
         }
+
+        /// <summary>
+        /// Determine whether an input string is an e-mail address: a local part, "@" and a domain
+        /// with a dot, without spaces.
+        /// </summary>
+        /// <param name="input">The input string.</param>
+        /// <param name="message">The error message when the address is not valid; empty otherwise.</param>
+        /// <returns>True if input is an e-mail address; false otherwise.</returns>
+        public static bool IsValidEmail(string input, out string message)
+        {
+            const string pattern = @"^[^@\s]+@[^@\s]+\.[^@\s]+$";
+            if (input == null || !Regex.IsMatch(input, pattern))
+            {
+                message = "The e-mail address is not valid.";
+                return false;
+            }
+
+            message = string.Empty;
+            return true;
+        }
     }
 }

@@ -1,5 +1,3 @@
-using Brimerel.MIP.UI.App.WpfUI.Common.Dialogs;
-
 namespace Brimerel.MIP.UI.SettingsModule
 {
     /// <summary>

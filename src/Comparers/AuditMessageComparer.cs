@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Brimerel.MIP.Platform.Domain;
-using Brimerel.MIP.UI.App.WpfUI.Common.Converters;
 using Brimerel.MIP.UI.SettingsModule.Converters;
 using System.Globalization;
 

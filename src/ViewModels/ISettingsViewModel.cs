@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Microsoft.Practices.Prism.Commands;
 using Brimerel.MIP.UI.App.WpfUI.Common.Commands;
 
 namespace Brimerel.MIP.UI.SettingsModule.ViewModels

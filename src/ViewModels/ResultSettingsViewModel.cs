@@ -5,7 +5,6 @@ using Brimerel.MIP.UI.App.WpfUI.Common.Commands;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SystemConstants = Brimerel.MIP.Platform.Domain.SystemConstants;
 using DevExpress.Xpf.Core;
 using System.Windows;
 using System.ComponentModel;

@@ -701,7 +701,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             }
 
             string message;
-            if (!InputValidationUtils.IsValidEmail(EmailAddress, out message))
+            if (!InputValidationUtil.IsValidEmail(EmailAddress, out message))
             {
                 validationMessages.Add(message);
             }

@@ -48,13 +48,13 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
 
         public bool ShowUserDeletionConfirmationMessageBox()
         {
-            return ShowMessageBox(SettingsModule.Resources.Security.DeleteUserConfirmationMessage, SettingsModule.Resources.Security.ConfirmationHeader,
+            return ShowMessageBox(Brimerel.MIP.UI.SettingsModule.Resources.Security.DeleteUserConfirmationMessage, Brimerel.MIP.UI.SettingsModule.Resources.Security.ConfirmationHeader,
                 true);
         }
 
         public bool ShowUserGroupDeletionConfirmationMessageBox()
         {
-            return ShowMessageBox(SettingsModule.Resources.Security.DeleteUserGroupConfirmationMessage, SettingsModule.Resources.Security.ConfirmationHeader,
+            return ShowMessageBox(Brimerel.MIP.UI.SettingsModule.Resources.Security.DeleteUserGroupConfirmationMessage, Brimerel.MIP.UI.SettingsModule.Resources.Security.ConfirmationHeader,
                 true);
         }
 

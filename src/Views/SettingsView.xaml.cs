@@ -49,7 +49,7 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
                 return;
             }
 
-            var logPathDescriptions = SettingsModule.Resources.Settings.SettingsLogPathDescription.Split(new[] { "{0}" }, StringSplitOptions.None);
+            var logPathDescriptions = Brimerel.MIP.UI.SettingsModule.Resources.Settings.SettingsLogPathDescription.Split(new[] { "{0}" }, StringSplitOptions.None);
             if (logPathDescriptions.Length != 2)
             {
                 return;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CubicOrange.Windows.Forms.ActiveDirectory;
-using Brimerel.MIP.UI.SettingsModule.Localization;
 using Brimerel.MIP.UI.SettingsModule.ViewModels;
 using Brimerel.MIP.UI.App.WpfUI.Common;
 
