@@ -31,6 +31,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 			// Handlers are attached before any request is sent, so replies from the facade are not
 			// missed.
 			_settingsFacade = settingsFacade;
+			DefaultValueProviderPlateTemplaModels = new List<PlateTemplateModel>();
 			InitFacadeEventHandlers();
 			InitAllPlateTemplates();
 
@@ -48,7 +49,6 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 			_settingsFacade.GetInstrumentTypes();
 			Action<PlateTemplateModel, string> processPlateTemplateModelAction = ProcessPlateTemplate;
 	
-			DefaultValueProviderPlateTemplaModels = new List<PlateTemplateModel>();
 			OpenViewPlateTemplateDialogCommand = new RelayCommand(a =>
 			{
 				if (EditedPlateTemplateModel == null)

@@ -50,12 +50,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             // The curves handler must be attached before InitViewModelData, whose chain ends in a
             // GetCurves call.
             InitFacadeEventHandlers();
-            InitViewModelData();
-
-            // The collection is created after the data requests; if a curves result arrives first,
-            // the handler creates a collection and this line then replaces it, dropping those
-            // items.
             AllStandardCurveModels = new ObservableCollection<CurveModel>();
+            InitViewModelData();
 
             
 
