@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Principal;
 using Brimerel.MIP.Platform.Domain;
 
 namespace Brimerel.MIP.Stubs.Platform
@@ -45,7 +44,8 @@ namespace Brimerel.MIP.Stubs.Platform
 
     /// <summary>
     /// Sign-in stand-in: the current user is the store's user named after the account the process runs
-    /// as; an account the store does not know is added to it, as a member of the administrators' group.
+    /// as; an account the store does not know is added to it, with its name as its Sid, as a member of the
+    /// administrators' group.
     /// </summary>
     public class AuthorizationService : IAuthorization
     {
@@ -68,12 +68,7 @@ namespace Brimerel.MIP.Stubs.Platform
             var user = _store.Users.FirstOrDefault(u => string.Equals(u.DomainName, account, StringComparison.OrdinalIgnoreCase));
             if (user == null)
             {
-                string sid;
-                using (var identity = WindowsIdentity.GetCurrent())
-                {
-                    sid = identity.User == null ? account : identity.User.Value;
-                }
-                user = new User { Id = Guid.NewGuid(), Sid = sid, DomainName = account, FullName = Environment.UserName, UserType = UserType.Windows, IsActive = true };
+                user = new User { Id = Guid.NewGuid(), Sid = account, DomainName = account, FullName = Environment.UserName, UserType = UserType.Windows, IsActive = true };
                 _store.Users.Add(user);
                 var administrators = _store.UserGroups.FirstOrDefault(g => g.IsSysAdmin);
                 if (administrators != null)
