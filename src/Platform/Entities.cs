@@ -12,6 +12,23 @@ namespace Brimerel.MIP.Platform.Domain
         /// Gets or sets the id.
         /// </summary>
         public Guid Id { get; set; }
+
+        /// <summary>
+        /// Tells whether the other object is an entity of the same type with the same Id, as the
+        /// copies a facade hands out are.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj != null && obj.GetType() == GetType() && ((Entity)obj).Id == Id;
+        }
+
+        /// <summary>
+        /// Gets the hash code of the Id.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
     }
 
     /// <summary>

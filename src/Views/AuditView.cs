@@ -64,6 +64,9 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
                 // A header that is not a string gives null, which is stored in Tag.
                 header = column.Column.Header as string;
             }
+            // Cleared first, so that a second click on the same header reaches the view model and
+            // reverses the order.
+            xResultListView.Tag = null;
             xResultListView.Tag = header;
         }
     }

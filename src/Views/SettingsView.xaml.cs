@@ -78,6 +78,29 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
             LogPathDescriptionTextBlock.Inlines.AddRange(items);
         }
 
+        /// <summary>
+        /// Applies a language the user picks; the selection the binding makes before the view is
+        /// loaded is the stored one and is not applied again.
+        /// </summary>
+        private void LanguageCombo_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (IsLoaded && LanguageCombo.SelectedItem != null)
+            {
+                ((ISettingsViewModel)DataContext).SetLanguage.Execute(LanguageCombo.SelectedItem);
+            }
+        }
+
+        /// <summary>
+        /// Applies a theme the user picks, by its key.
+        /// </summary>
+        private void ThemeCombo_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (IsLoaded && ThemeCombo.SelectedValue != null)
+            {
+                ((ISettingsViewModel)DataContext).SetTheme.Execute(ThemeCombo.SelectedValue);
+            }
+        }
+
         private void LogPathDescriptionTextBlock_Loaded(object sender, RoutedEventArgs e)
         {
             CreateLogPathInfo();
