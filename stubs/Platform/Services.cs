@@ -88,7 +88,8 @@ namespace Brimerel.MIP.Stubs.Platform
             var privilegeIds = _store.UserGroups
                 .Where(g => g.Users.Any(u => u.Id == userId))
                 .SelectMany(g => g.Privileges)
-                .Select(p => p.Id);
+                .Select(p => p.Id)
+                .ToList();
             return _store.Privileges.Any(p => privilegeIds.Contains(p.Id) && activities.Contains(p.Type));
         }
     }
