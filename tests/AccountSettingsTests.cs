@@ -58,10 +58,12 @@ namespace SettingsModule.Tests
         public void GroupNameMustBeAlphanumericAndUnique(string name, bool valid)
         {
             var viewModel = Create();
-            _user = dialog => dialog.UserGroupName = name;
-
             PrivilegesDialogViewModel opened = null;
-            _user += dialog => opened = dialog;
+            _user = dialog =>
+            {
+                dialog.UserGroupName = name;
+                opened = dialog;
+            };
             viewModel.OpenAddUserGroupDialogCommand.Execute(null);
 
             Assert.Equal(valid, opened.IsUserGroupValid);
