@@ -24,6 +24,16 @@ namespace SettingsModule.Tests
             Assert.DoesNotContain(viewModel.Users, u => u.DomainName == "service");
             Assert.Equal(current.Sid, viewModel.SelectedUser.Sid);
         }
+
+        [Fact]
+        public void EveryTypeTheFilterOffersHasALabel()
+        {
+            var store = SettingsStore.Load(SettingsStore.DefaultPath);
+            var viewModel = new AuditViewModel(new SettingsFacade(store), new AuthorizationService(store));
+
+            Assert.Equal(new[] { AuditTrailRecordType.Acquisition, AuditTrailRecordType.Settings }, viewModel.AuditTypes.Keys);
+            Assert.All(viewModel.AuditTypes.Values, label => Assert.False(string.IsNullOrWhiteSpace(label)));
+        }
     }
 
     public class ResultSettingsTests
@@ -83,8 +93,11 @@ namespace SettingsModule.Tests
             window.CanPressTest = false;
             Assert.False(window.AcceptCommand.CanExecute(null));
             window.CanPressTest = true;
+            var announced = false;
+            window.PropertyChanged += (s, e) => announced |= e.PropertyName == "IsOpen" && !window.IsOpen;
             window.AcceptCommand.Execute(true);
 
+            Assert.True(announced);
             Assert.False(window.IsOpen);
             Assert.Null(viewModel.TestModel);
         }

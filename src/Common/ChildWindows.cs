@@ -4,8 +4,8 @@ using Brimerel.MIP.UI.App.WpfUI.Common.Commands;
 namespace Brimerel.MIP.UI.App.WpfUI.Common.ViewModels
 {
     /// <summary>
-    /// Base class of the models of child windows: the accept command runs the accept action with the
-    /// command parameter and closes the window.
+    /// Base class of the models of child windows: the accept command closes the window, then runs the
+    /// accept action with the command parameter.
     /// </summary>
     public abstract class ChildWindowViewModelBase<T> : ViewModelBase
     {
@@ -45,8 +45,8 @@ namespace Brimerel.MIP.UI.App.WpfUI.Common.ViewModels
 
         private void Accept(object parameter)
         {
-            _acceptAction(parameter is T ? (T)parameter : default(T));
             IsOpen = false;
+            _acceptAction(parameter is T ? (T)parameter : default(T));
         }
     }
 
