@@ -6,10 +6,18 @@ using Brimerel.MIP.UI.App.WpfUI.Common.ViewModels;
 namespace Brimerel.MIP.UI.App.WpfUI.Common.UserControls
 {
     /// <summary>
-    /// The window the modules show their dialogs in.
+    /// The window the modules show their dialogs in. It sizes itself to its content, so the frame
+    /// never hides part of it.
     /// </summary>
     public class CustomDialog : Window
     {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CustomDialog"/> class.
+        /// </summary>
+        public CustomDialog()
+        {
+            SizeToContent = SizeToContent.WidthAndHeight;
+        }
     }
 }
 

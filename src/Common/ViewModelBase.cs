@@ -46,12 +46,21 @@ namespace Brimerel.MIP.UI.App.WpfUI.Common
         }
 
         /// <summary>
+        /// Gets or sets the name of the theme the shell applies, which every view model's Theme gives.
+        /// </summary>
+        public static string CurrentTheme { get; set; }
+
+        /// <summary>
         /// Gets or sets the name of the current theme.
         /// </summary>
         public string Theme
         {
-            get { return Get<string>(); }
-            set { Set(value); }
+            get { return CurrentTheme; }
+            set
+            {
+                CurrentTheme = value;
+                OnPropertyChanged();
+            }
         }
 
         /// <summary>

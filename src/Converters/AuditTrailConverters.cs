@@ -29,6 +29,26 @@ namespace Brimerel.MIP.UI.SettingsModule.Converters
     }
 
     /// <summary>
+    /// Gives the date of a record, which is held in UTC, as local time.
+    /// </summary>
+    public class AuditTrailLocalDateConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (!(value is DateTime))
+            {
+                return string.Empty;
+            }
+            return DateTime.SpecifyKind((DateTime)value, DateTimeKind.Utc).ToLocalTime().ToString(culture);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return Binding.DoNothing;
+        }
+    }
+
+    /// <summary>
     /// Gives the details text of a login record: who logged in from where.
     /// </summary>
     public class AuditTrailLoginDetailsConverter : IValueConverter

@@ -59,7 +59,7 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
         {
             var column = e.OriginalSource as GridViewColumnHeader;
             string header = string.Empty;
-            if (column is object)
+            if (column is object && column.Column is object)
             {
                 // A header that is not a string gives null, which is stored in Tag.
                 header = column.Column.Header as string;

@@ -45,8 +45,8 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
         }
 
         /// <summary>
-        /// Writes all six fields back, including ones whose spin edit never raised
-        /// EditValueChanged; such a field still holds 0 and overwrites the view model value with 0.
+        /// Writes all six fields back; each holds its spin edit's value, since the OneWay bindings
+        /// raise EditValueChanged for all six when the view loads.
         /// </summary>
         private void ResultSettingsView_Unloaded(object sender, RoutedEventArgs e)
         {
