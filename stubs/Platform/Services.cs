@@ -95,16 +95,16 @@ namespace Brimerel.MIP.Stubs.Platform
     }
 
     /// <summary>
-    /// Log stand-in: tells where the logs go.
+    /// Log stand-in: tells where the logs go, and makes that folder.
     /// </summary>
     public class LogService : ILog
     {
         /// <summary>
-        /// Gets the folder the logs are written to.
+        /// Gets the folder the logs are written to, created when it is missing.
         /// </summary>
         public string GetLogPath()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Brimerel", "MIP", "Logs");
+            return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Brimerel", "MIP", "Logs")).FullName;
         }
     }
 }

@@ -81,15 +81,13 @@ namespace Brimerel.MIP.Stubs.Platform
 
         public void AddUserGroup(UserGroup userGroup)
         {
-            AddNewUsers(userGroup);
-            _store.UserGroups.Add(Clone(userGroup));
+            _store.UserGroups.Add(WithStoredUsers(userGroup));
             Raise(AddUserGroupEvent, true);
         }
 
         public void UpdateUserGroup(UserGroup userGroup)
         {
-            AddNewUsers(userGroup);
-            Raise(UpdateUserGroupEvent, Replace(_store.UserGroups, userGroup));
+            Raise(UpdateUserGroupEvent, Replace(_store.UserGroups, WithStoredUsers(userGroup)));
         }
 
         public void RemoveUserGroup(Guid userGroupId)
@@ -267,12 +265,26 @@ namespace Brimerel.MIP.Stubs.Platform
             }
         }
 
-        private void AddNewUsers(UserGroup userGroup)
+        /// <summary>
+        /// A copy of the group whose users are the store's: a user the store does not know by Id is
+        /// the stored user with its Sid, or is added to the store when there is none.
+        /// </summary>
+        private UserGroup WithStoredUsers(UserGroup userGroup)
         {
-            foreach (var user in userGroup.Users.Where(u => _store.Users.All(s => s.Id != u.Id)))
+            var copy = Clone(userGroup);
+            foreach (var user in copy.Users.Where(u => _store.Users.All(s => s.Id != u.Id)))
             {
-                _store.Users.Add(Clone(user));
+                var stored = _store.Users.FirstOrDefault(s => s.Sid == user.Sid);
+                if (stored != null)
+                {
+                    user.Id = stored.Id;
+                }
+                else
+                {
+                    _store.Users.Add(Clone(user));
+                }
             }
+            return copy;
         }
 
         private List<T> Find<T>(List<T> stored, IEnumerable<Entity> references) where T : Entity

@@ -1,5 +1,5 @@
 // Stand-in for the platform's database: the settings data the stand-in facade serves, read from
-// SettingsData.xml beside this assembly.
+// SettingsData.xml beside this assembly and written back there by the host when it ends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,6 +92,17 @@ namespace Brimerel.MIP.Stubs.Platform
             using (var stream = File.OpenRead(path))
             {
                 return (SettingsStore)new XmlSerializer(typeof(SettingsStore)).Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// Writes the store to a data file, in the form Load reads.
+        /// </summary>
+        public void Save(string path)
+        {
+            using (var stream = File.Create(path))
+            {
+                new XmlSerializer(typeof(SettingsStore)).Serialize(stream, this);
             }
         }
     }
