@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Brimerel.MIP.Platform.Domain;
 using Brimerel.MIP.Stubs.Platform;
+using Brimerel.MIP.UI.SettingsModule.Resources;
 using Brimerel.MIP.UI.SettingsModule.ViewModels;
 using Microsoft.Practices.Prism.Events;
+using Moq;
 using Xunit;
 
 namespace SettingsModule.Tests
@@ -15,9 +17,9 @@ namespace SettingsModule.Tests
         private readonly List<string> _messages = new List<string>();
         private Action<PrivilegesDialogViewModel> _user = dialog => { };
 
-        private PrivilegesViewModel Create()
+        private PrivilegesViewModel Create(ISettingsFacade facade = null)
         {
-            var viewModel = new PrivilegesViewModel(new SettingsFacade(_store), () => { }, new EventAggregator(), d => _user(d), d => _user(d));
+            var viewModel = new PrivilegesViewModel(facade ?? new SettingsFacade(_store), () => { }, new EventAggregator(), d => _user(d), d => _user(d));
             viewModel.ShowMessage = (message, caption) =>
             {
                 _messages.Add(message);
@@ -47,6 +49,24 @@ namespace SettingsModule.Tests
 
             Assert.Equal(_store.Privileges.Single(p => p.Type == Activity.SignData).Id, Stored("QC").Privileges.Single().Id);
             Assert.Equal("QC", viewModel.SelectedUserGroup.Name);
+            Assert.True(viewModel.IsViewEnabled);
+        }
+
+        [Fact]
+        public void FailedAddIsReportedAndEnablesTheViewAgain()
+        {
+            var facade = new Mock<ISettingsFacade>();
+            var viewModel = Create(facade.Object);
+            _user = dialog =>
+            {
+                dialog.UserGroupName = "QC";
+                dialog.OkCommand.Execute(null);
+            };
+
+            viewModel.OpenAddUserGroupDialogCommand.Execute(null);
+            facade.Raise(f => f.AddUserGroupEvent += null, new GenericEvent<bool> { Success = true, Result = false });
+
+            Assert.Equal(new[] { Security.UserGroupAddFailed }, _messages);
             Assert.True(viewModel.IsViewEnabled);
         }
 

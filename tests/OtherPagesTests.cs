@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Brimerel.MIP.Platform.Domain;
 using Brimerel.MIP.Reader.Domain;
 using Brimerel.MIP.Stubs.Platform;
 using Brimerel.MIP.UI.SettingsModule.ViewModels;
+using Moq;
 using Xunit;
 
 namespace SettingsModule.Tests
@@ -23,6 +25,18 @@ namespace SettingsModule.Tests
             Assert.Equal(expected, viewModel.Users.Select(u => u.DomainName));
             Assert.DoesNotContain(viewModel.Users, u => u.DomainName == "service");
             Assert.Equal(current.Sid, viewModel.SelectedUser.Sid);
+        }
+
+        [Fact]
+        public void SearchRunsWithoutAUserFilterWhenNoUserCouldBeLoaded()
+        {
+            var facade = new Mock<ISettingsFacade>();
+            var viewModel = new AuditViewModel(facade.Object, new Mock<IAuthorization>().Object);
+            facade.Raise(f => f.GetUsersEvent += null, new GenericEvent<IEnumerable<User>> { Exception = new ServiceError { ErrorMessage = "No connection" } });
+
+            viewModel.SearhForResultCommand.Execute(null);
+
+            facade.Verify(f => f.GetAuditTrailRecords(null, It.IsAny<List<AuditTrailRecordType>>(), It.IsAny<DateTime?>(), It.IsAny<DateTime?>()));
         }
 
         [Fact]

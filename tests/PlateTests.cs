@@ -98,6 +98,7 @@ namespace SettingsModule.Tests
         [Fact]
         public void AddedTemplateStartsFromTheDefaultsOfItsWellCountAndGetsAFreeName()
         {
+            var startingTemplates = _viewModel.DefaultValueProviderPlateTemplaModels.Count;
             _viewModel.OpenAddPlateTemplateDialogCommand.Execute(null);
             var dialog = _dialogs.Single();
             Assert.Equal("New 96-well plate", dialog.EditedPlateTemplateName);
@@ -112,6 +113,17 @@ namespace SettingsModule.Tests
             Assert.Equal(384, added.WellCount);
             Assert.False(added.ReadOnly);
             Assert.Contains(_viewModel.AllPlateTemplateModels, t => t.Name == "96-well standard (2)");
+            Assert.Equal(startingTemplates, _viewModel.DefaultValueProviderPlateTemplaModels.Count);
+        }
+
+        [Fact]
+        public void AddDialogWithoutStartingTemplatesTakesTheChosenWellCount()
+        {
+            var dialog = new PlateTemplateDialogViewModel(new SettingsFacade(_store), _viewModel.AllPlateTemplateModels.First(), _viewModel.AllInstrumentTypes, "add", (model, operation) => { });
+
+            dialog.SelectedNumWells = 384;
+
+            Assert.Equal(384, dialog.EditedPlateTemplateModel.NumWells);
         }
 
         [Fact]

@@ -65,8 +65,12 @@ namespace Brimerel.MIP.UI.SettingsModule.Selectors
                 return SignatureRowTemplate;
             }
 
-            // Records of any other type, including setting changes, get no row template here, so
-            // SettingRowTemplate is never returned.
+            if (item is AuditTrailSetting)
+            {
+                return SettingRowTemplate;
+            }
+
+            // Records of any other type get no row template here.
             return null;
         }
     }

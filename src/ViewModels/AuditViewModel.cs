@@ -274,7 +274,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
             if (_errorSources.ContainsKey(propertyName))
             {
-                return _errorSources[propertyName];
+                return new[] { _errorSources[propertyName] };
             }
 
             return null;
@@ -354,7 +354,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                 if (genericEvent.Result.RecordStream != null && genericEvent.Result.RecordStream.CanRead)
                 {
                     // The save dialog and the copy run only when a readable stream came back.
-                    // Cancelling the dialog leaves the stream open.
+                    // The stream is closed after the copy, when the copy fails and when the
+                    // dialog is cancelled.
                     var saveFileDialog = new SaveFileDialog();
                     saveFileDialog.RestoreDirectory = false;
                     saveFileDialog.DefaultExt = "xml";
@@ -366,6 +367,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                     {
                         // The bytes are written to BaseStream, not through the StreamWriter, so
                         // the XML bytes reach the file unchanged with no re-encoding.
+                        using (genericEvent.Result.RecordStream)
                         using (var file = File.CreateText(saveFileDialog.FileName))
                         {
                             var buffer = new byte[4096];
@@ -377,11 +379,13 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                             }
                         }
 
-                        genericEvent.Result.RecordStream.Close();
-
                         // The saved file is opened with whatever application the shell associates
                         // with its extension.
                         Process.Start(saveFileDialog.FileName);
+                    }
+                    else
+                    {
+                        genericEvent.Result.RecordStream.Close();
                     }
                 }
             }
@@ -399,9 +403,9 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             _settingsFacade.GetAuditTrailRecordsEvent += OnGetAuditTrailRecords;
             // The date bounds are held in local time and converted to UTC for the query. When the
             // type filter is off, every type in AuditTypes is sent, so "no type filter" means all
-            // known types.
+            // known types. With no user to select, the user filter is not applied.
             _settingsFacade.GetAuditTrailRecords(
-                UseUserFilter ? SelectedUser.Id : (Guid?)null,
+                UseUserFilter ? SelectedUser?.Id : (Guid?)null,
                 UseTypeFilter ? SelectedAuditTypes.Cast<AuditTrailRecordType>().ToList() : AuditTypes.Keys.ToList(),
                 UseDateFilter ? AfterDate.ToUniversalTime() : (DateTime?)null,
                 UseDateFilter ? BeforeDate.ToUniversalTime() : (DateTime?)null);
@@ -612,9 +616,9 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                                 // "AuditTrails" is the job name shown in the print queue.
                                 printDialog.PrintDocument(idpSource.DocumentPaginator, "AuditTrails");
                             }
-
-                            genericEvent.Result.RecordStream.Close();
                         }
+
+                        genericEvent.Result.RecordStream.Close();
                     }
                 }
             }

@@ -66,14 +66,10 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             set
             {
                 Set(value);
-                // The viewable lists are rebuilt only when the adapter has a template list.
-                // Selecting null leaves them holding the previous adapter's items, but the button
-                // state is still refreshed.
-                if (value != null && value.PlateTemplates != null)
-                {
-                    UpdateViewableAssociatedPlateTemplates();
-                    UpdateViewableAvailablePlateTemplates();
-                }
+                // The viewable lists are rebuilt for every selection; with no adapter, or one
+                // without a template list, they are left empty.
+                UpdateViewableAssociatedPlateTemplates();
+                UpdateViewableAvailablePlateTemplates();
                 OnPropertyChanged(() => CanAssociatePlateTemplates);
                 OnPropertyChanged(() => AssociatePlateTemplatesToolTip);
                 OnPropertyChanged(() => SelectedPlateAdapter);
@@ -196,15 +192,14 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                     {
                         SelectedPlateAdapter.PlateTemplates.Add(template);
                     }
+
+                    // The whole current link list is sent, not just the added templates, so the
+                    // saved links match PlateTemplates after the adds.
+                    Guid adapterId = SelectedPlateAdapter.Id;
+                    IEnumerable<Guid> templateIds = SelectedPlateAdapter.PlateTemplates.Select(s => s.Id).ToArray<Guid>();
+
+                    _settingsFacade.UpdateAdapterPlateTemplateLinks(adapterId, templateIds);
                 }
-
-                // These lines run even when SelectedPlateAdapter is null, because only the Add
-                // loop checks it. The whole current link list is sent, not just the added
-                // templates, so the saved links match PlateTemplates after the adds.
-                Guid adapterId = SelectedPlateAdapter.Id;
-                IEnumerable<Guid> templateIds = SelectedPlateAdapter.PlateTemplates.Select(s => s.Id).ToArray<Guid>();
-
-                _settingsFacade.UpdateAdapterPlateTemplateLinks(adapterId, templateIds);
             }
 
             UpdateViewableAssociatedPlateTemplates();

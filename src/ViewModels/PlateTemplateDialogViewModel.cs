@@ -98,8 +98,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             : this(settingsFacade, editedPlateTemplateModel, allInstrumentTypes)
         {
             _operation = operation;
-            // Default templates are kept only here; SelectedNumWells in add mode reads them, so
-            // the other constructors cannot be used for adding.
+            // Default templates are kept only here; SelectedNumWells in add mode reads them, and
+            // without them the well count is set on the model as it is.
             _defaultDataPlateTemplateModels = defaultDataProviderTemplateModels;
             ProcessPlateTemplateModelAction = processPlateTemplateModelAction;
 
@@ -164,7 +164,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                     // In add mode, choosing a well count that matches a default template replaces
                     // the whole model with a copy of it, given a new id and with its own
                     // instrument types.
-                    var found = _defaultDataPlateTemplateModels.Where(t => t.NumWells == value).FirstOrDefault();
+                    var found = _defaultDataPlateTemplateModels?.Where(t => t.NumWells == value).FirstOrDefault();
                     if (found != null)
                     {
                         EditedPlateTemplateModel = found.Copy();

@@ -211,6 +211,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 		#region Private Fields
 
 		private ISettingsFacade _settingsFacade;
+		private PlateTemplateModel _requestedDefaultPlateTemplateModel;
 
 		#endregion Private Fields
 
@@ -247,6 +248,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 				{
 					if (SelectedPlateTemplateModel != null)
 					{
+						_requestedDefaultPlateTemplateModel = SelectedPlateTemplateModel;
 						_settingsFacade.SetDefaultPlateTemplate(user.Sid, new PlateTemplate { Id = SelectedPlateTemplateModel.Id });
 					}
 				}
@@ -278,9 +280,9 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 		{
 			if (e.Result)
 			{
-				// This takes whatever is selected when the reply arrives, which may differ from
-				// the template that was sent.
-				DefaultPlateTemplateModel = SelectedPlateTemplateModel;
+				// This takes the template that was sent, even when the selection has changed
+				// since.
+				DefaultPlateTemplateModel = _requestedDefaultPlateTemplateModel;
 			}
 		}
 
@@ -352,6 +354,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 			{
 				AllPlateTemplateModels.Clear();
 			}
+
+			DefaultValueProviderPlateTemplaModels.Clear();
 
 			PlateTemplateModel plateTemplateModel = null;
 			plateTemplates = e.Result as List<PlateTemplate>;

@@ -623,6 +623,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                 {
                     ShowMessage(Security.UserGroupAddFailed, Security.ErrorCaption);
                 }
+                IsViewEnabled = true;
             }
 
             _toBeAdded = null;

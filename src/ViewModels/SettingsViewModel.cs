@@ -85,7 +85,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                         }
                         else
                         {
-                            OnPropertyChanged(".ctor");
+                            OnPropertyChanged(() => SelectedLanguage);
                         }
 
                         // The new language only takes effect after a restart, so the user is told

@@ -72,7 +72,7 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
             }
             else
             {
-                DXMessageBox.Show(message);
+                DXMessageBox.Show(message, caption);
                 return true;
             }
         }

@@ -57,9 +57,11 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
                 }
                 catch
                 {
-                    // An unparsable value on either side puts the first row first, which can make
-                    // the order depend on comparison order.
-                    e.Result = -1;
+                    // A value that is not a number sorts after every number, and two such values
+                    // sort as text, so the order does not depend on comparison order.
+                    bool isNumber1 = decimal.TryParse(e.Value1 as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value1);
+                    bool isNumber2 = decimal.TryParse(e.Value2 as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value2);
+                    e.Result = isNumber1 ? -1 : isNumber2 ? 1 : string.CompareOrdinal(e.Value1 as string, e.Value2 as string);
                     canPass = false;
                 }
 
@@ -114,7 +116,11 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
                 }
                 catch
                 {
-                    e.Result = -1;
+                    // A text that is not a date sorts after every date, and two such texts sort as
+                    // text, so the order does not depend on comparison order.
+                    bool isDate1 = DateTime.TryParse(e.Value1 as string, out value1);
+                    bool isDate2 = DateTime.TryParse(e.Value2 as string, out value2);
+                    e.Result = isDate1 ? -1 : isDate2 ? 1 : string.CompareOrdinal(e.Value1 as string, e.Value2 as string);
                     canPass = false;
                 }
 
