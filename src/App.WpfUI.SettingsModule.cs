@@ -95,12 +95,12 @@ namespace Brimerel.MIP.UI.SettingsModule
 				// also created _settingsFacade, so the facade call below has a facade to use.
 				if (_plateTemplatesViewModel != null)
 				{
-					var rs = new List<PlateTemplate>();
-					foreach (var r in _plateTemplatesViewModel.AllPlateTemplateModels)
+					var plateTemplates = new List<PlateTemplate>();
+					foreach (var plateTemplateModel in _plateTemplatesViewModel.AllPlateTemplateModels)
 					{
-						rs.Add(r.ToPlateTemplate());
+						plateTemplates.Add(plateTemplateModel.ToPlateTemplate());
 					}
-					_settingsFacade.UpdatePlateTemplates(rs);
+					_settingsFacade.UpdatePlateTemplates(plateTemplates);
 				}
 				var parameters = new ModuleActionParameters
 				{
@@ -196,8 +196,7 @@ namespace Brimerel.MIP.UI.SettingsModule
 		/// </summary>
 		public IEnumerable<UserControl> DoPreload()
 		{
-			var preloadViewList = new List<UserControl>();
-			return preloadViewList;
+			return new List<UserControl>();
 		}
 
 		/// <summary>
@@ -207,7 +206,6 @@ namespace Brimerel.MIP.UI.SettingsModule
 		private bool CloseView(Guid id)
 		{
 			_openViews.Remove(id);
-			var count = _openViews.Count;
 			return true;
 		}
 

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Collections.Generic;
-using System.Linq;
-using System.Text;
 using CubicOrange.Windows.Forms.ActiveDirectory;
 using Brimerel.MIP.UI.SettingsModule.ViewModels;
 using Brimerel.MIP.UI.App.WpfUI.Common;
@@ -132,8 +129,6 @@ namespace Brimerel.MIP.UI.SettingsModule.Dialogs.ActiveDirectory
         /// </summary>
         public void FindUsersAndGroups()
         {
-            StringBuilder sb = new StringBuilder();
-
             // check to see if the user's computer belongs to a domain
             bool foundDomain = ComputerBelongsToDomain();
 
@@ -191,10 +186,10 @@ namespace Brimerel.MIP.UI.SettingsModule.Dialogs.ActiveDirectory
                             // the user cannot leave this loop with an empty name.
                             while (String.IsNullOrEmpty(fullname))
                             {
-                                GetUserNameDialogViewModel dvm = new GetUserNameDialogViewModel();
-                                GetUserNameDialog dv = new GetUserNameDialog(dvm);
-                                dv.ShowDialog();
-                                fullname = dvm.FullName;
+                                GetUserNameDialogViewModel dialogViewModel = new GetUserNameDialogViewModel();
+                                GetUserNameDialog dialog = new GetUserNameDialog(dialogViewModel);
+                                dialog.ShowDialog();
+                                fullname = dialogViewModel.FullName;
                             }
                             user = CreateUser(pickedObjects[i], fullname);
                             if (user != null)
