@@ -32,17 +32,17 @@ namespace Brimerel.MIP.UI.SettingsModule.Models
                 switch (Activity)
                 {
                     case Activity.ModifySessions:
-                        return Brimerel.MIP.UI.SettingsModule.Resources.Security.PrivilegeModifySessions;
+                        return Security.PrivilegeModifySessions;
                     case Activity.ExecuteSessions:
-                        return Brimerel.MIP.UI.SettingsModule.Resources.Security.PrivilegeExecuteSessions;
+                        return Security.PrivilegeExecuteSessions;
                     case Activity.ImportData:
-                        return Brimerel.MIP.UI.SettingsModule.Resources.Security.PrivilegeImportData;
+                        return Security.PrivilegeImportData;
                     case Activity.ModifyConfigurations:
-                        return Brimerel.MIP.UI.SettingsModule.Resources.Security.PrivilegeModifySettings;
+                        return Security.PrivilegeModifySettings;
                     case Activity.EditUserManagement:
-                        return Brimerel.MIP.UI.SettingsModule.Resources.Security.PrivilegeUserAccounts;
+                        return Security.PrivilegeUserAccounts;
                     case Activity.SignData:
-                        return Brimerel.MIP.UI.SettingsModule.Resources.Security.PrivilegeSignData;
+                        return Security.PrivilegeSignData;
                     // An Activity without a mapping gets an empty description, which shows as a
                     // blank check box label in the user group dialog.
                     default:

@@ -77,7 +77,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
             // _rawResults is still null at this point, so SortResults only clears the list. The
             // column name is set first so that the following line fixes ascending order.
-            ResultSortColumnName = Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultDateColumn;
+            ResultSortColumnName = Settings.SecurityAuditViewResultDateColumn;
             ResultSortDecending = false;
 
             UseDateFilter = true;
@@ -297,9 +297,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
                 // The current user is preselected when present, otherwise the first user. If the
                 // list is empty, SelectedUser becomes null.
-                var defaultValue = Users.FirstOrDefault(u => u.Sid.Equals(_authorization.GetCurrentUser().Sid)) ?? Users.FirstOrDefault();
-
-                SelectedUser = defaultValue;
+                SelectedUser = Users.FirstOrDefault(u => u.Sid.Equals(_authorization.GetCurrentUser().Sid)) ?? Users.FirstOrDefault();
             }
             else
             {
@@ -318,8 +316,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
             if (!genericEvent.Success || !genericEvent.Result.Success)
             {
-                MessageBox.Show(Brimerel.MIP.UI.SettingsModule.Resources.Settings.AuditRecordsGetFailedMessage,
-                    Brimerel.MIP.UI.SettingsModule.Resources.Settings.AuditRecordsGetFailedCaption,
+                MessageBox.Show(Settings.AuditRecordsGetFailedMessage,
+                    Settings.AuditRecordsGetFailedCaption,
                     MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
@@ -345,8 +343,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             {
                 if (!genericEvent.Result.Success)
                 {
-                    MessageBox.Show(Brimerel.MIP.UI.SettingsModule.Resources.Settings.AuditRecordsGetFailedMessage,
-                        Brimerel.MIP.UI.SettingsModule.Resources.Settings.AuditRecordsGetFailedCaption,
+                    MessageBox.Show(Settings.AuditRecordsGetFailedMessage,
+                        Settings.AuditRecordsGetFailedCaption,
                         MessageBoxButton.OK, MessageBoxImage.Information);
                     return;
                 }
@@ -445,29 +443,29 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
             IEnumerable<IAuditTrailRecord> sorted = _rawResults;
 
-            if (ResultSortColumnName == Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultVerifiedColumn)
+            if (ResultSortColumnName == Settings.SecurityAuditViewResultVerifiedColumn)
             {
                 sorted = ResultSortDecending ? _rawResults.ToList().OrderByDescending(a => a.Verified) : _rawResults.ToList().OrderBy(a => a.Verified);
             }
-            else if (ResultSortColumnName == Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultDateColumn)
+            else if (ResultSortColumnName == Settings.SecurityAuditViewResultDateColumn)
             {
                 // Ascending date order uses AuditDateComparer, while descending order keys on Date
                 // directly.
                 sorted = ResultSortDecending ? _rawResults.ToList().OrderByDescending(a => a.Date) : _rawResults.ToList().OrderBy(a => a, new AuditDateComparer());
             }
-            else if (ResultSortColumnName == Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultUserColumn)
+            else if (ResultSortColumnName == Settings.SecurityAuditViewResultUserColumn)
             {
                 sorted = ResultSortDecending ? _rawResults.ToList().OrderByDescending(a => a.UserDomainName) : _rawResults.ToList().OrderBy(a => a.UserDomainName);
             }
-            else if (ResultSortColumnName == Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultTypeColumn)
+            else if (ResultSortColumnName == Settings.SecurityAuditViewResultTypeColumn)
             {
                 sorted = ResultSortDecending ? _rawResults.ToList().OrderByDescending(a => a.AuditType) : _rawResults.ToList().OrderBy(a => a.AuditType);
             }
-            else if (ResultSortColumnName == Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultMessageColumn)
+            else if (ResultSortColumnName == Settings.SecurityAuditViewResultMessageColumn)
             {
                 sorted = ResultSortDecending ? _rawResults.ToList().OrderByDescending(a => a, new AuditMessageComparer()) : _rawResults.ToList().OrderBy(a => a, new AuditMessageComparer());
             }
-            else if (ResultSortColumnName == Brimerel.MIP.UI.SettingsModule.Resources.Settings.SecurityAuditViewResultDetailsColumn)
+            else if (ResultSortColumnName == Settings.SecurityAuditViewResultDetailsColumn)
             {
                 sorted = ResultSortDecending ? _rawResults.ToList().OrderByDescending(a => a, new AuditDetailsComparer()) : _rawResults.ToList().OrderBy(a => a, new AuditDetailsComparer());
             }
@@ -507,8 +505,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                     _errorSources.Add(propertyName, errorMessage);
                 }
 
-                var ec = ErrorsChanged;
-                ec?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+                ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
             }
 
             HasErrors = _errorSources.Count > 0;
@@ -522,7 +519,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
         /// </summary>
         private void AddLocalizedAuditRecordType(AuditTrailRecordType auditTrailRecordType)
         {
-            string localized = Brimerel.MIP.UI.SettingsModule.Resources.Settings.ResourceManager.GetString("SecurityAuditViewAuditType_" + auditTrailRecordType);
+            string localized = Settings.ResourceManager.GetString("SecurityAuditViewAuditType_" + auditTrailRecordType);
             AuditTypes.Add(auditTrailRecordType, localized);
         }
 
@@ -584,8 +581,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                 {
                     if (!genericEvent.Result.Success)
                     {
-                        MessageBox.Show(Brimerel.MIP.UI.SettingsModule.Resources.Settings.AuditRecordsGetFailedMessage,
-                            Brimerel.MIP.UI.SettingsModule.Resources.Settings.AuditRecordsGetFailedCaption,
+                        MessageBox.Show(Settings.AuditRecordsGetFailedMessage,
+                            Settings.AuditRecordsGetFailedCaption,
                             MessageBoxButton.OK, MessageBoxImage.Information);
                         return;
                     }

@@ -132,10 +132,10 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             // display name.
             Themes = new Dictionary<string, string>
             {
-                {"LightGray", Brimerel.MIP.UI.SettingsModule.Resources.Settings.ThemeStorm},
-                {"DXStyle", Brimerel.MIP.UI.SettingsModule.Resources.Settings.ThemeMist},
-                {"Seven", Brimerel.MIP.UI.SettingsModule.Resources.Settings.ThemeRain},
-                {"Office2010Blue", Brimerel.MIP.UI.SettingsModule.Resources.Settings.ThemeLake}
+                {"LightGray", Resources.Settings.ThemeStorm},
+                {"DXStyle", Resources.Settings.ThemeMist},
+                {"Seven", Resources.Settings.ThemeRain},
+                {"Office2010Blue", Resources.Settings.ThemeLake}
             };
 
             // Validation is wired last because EmailValidationHandler reads EmailServer and
