@@ -74,13 +74,13 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                         // The command parameter must be one of the display keys from Languages.
                         // Any other string throws KeyNotFoundException, and a null parameter
                         // throws ArgumentNullException.
-                        string lanStr = _lanDict[languageName as string];
+                        string languageCode = _lanDict[languageName as string];
                         // When no settings were loaded, nothing is saved and only a property
                         // change is raised. The restart notice below is still published in both
                         // cases.
                         if (_applicationSettings != null)
                         {
-                            _applicationSettings.UILanguage = lanStr;
+                            _applicationSettings.UILanguage = languageCode;
                             UpdateApplicationSettings();
                         }
                         else
@@ -101,22 +101,22 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                 // Settings are loaded by blocking on the task, so the constructor returns only
                 // after they have arrived. A null task leaves _applicationSettings null, and every
                 // property then falls back to its empty default.
-                var tsk = _facade.GetApplicationSettings();
-                if (tsk != null)
+                var getAppSettingsTask = _facade.GetApplicationSettings();
+                if (getAppSettingsTask != null)
                 {
-                    tsk.Wait();
-                    _applicationSettings = tsk.Result;
+                    getAppSettingsTask.Wait();
+                    _applicationSettings = getAppSettingsTask.Result;
                     // A stored code that is not in _lanDict leaves SelectedLanguage unset. The
                     // first language is only chosen when there are no settings or no stored code.
                     if (_applicationSettings != null && _applicationSettings.UILanguage != null)
                     {
-                        string uiLaguage = _applicationSettings.UILanguage;
-                        if (_lanDict.Values.ToList().Contains(uiLaguage))
+                        string uiLanguage = _applicationSettings.UILanguage;
+                        if (_lanDict.Values.ToList().Contains(uiLanguage))
                         {
                             // This lookup relies on Dictionary enumerating Keys and Values in the
                             // same order, with Languages built from Keys. For example, stored "de"
                             // is at index 2 of Values, which selects the "de" entry in Languages.
-                            SelectedLanguage = Languages[(_lanDict.Values.ToList().IndexOf(uiLaguage))];
+                            SelectedLanguage = Languages[(_lanDict.Values.ToList().IndexOf(uiLanguage))];
                         }
                     }
                     else
@@ -664,13 +664,13 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
         /// </summary>
         private void UpdateApplicationSettings()
         {
-            var tsk = _facade.UpdateApplicationSettings(_applicationSettings);
-            tsk.Wait();
-            if (tsk.Result)
+            var updateAppSettingsTask = _facade.UpdateApplicationSettings(_applicationSettings);
+            updateAppSettingsTask.Wait();
+            if (updateAppSettingsTask.Result)
             {
-                var forRefreshtsk = _facade.GetApplicationSettings();
-                forRefreshtsk.Wait();
-                _applicationSettings = forRefreshtsk.Result;
+                var getAppSettingsTask = _facade.GetApplicationSettings();
+                getAppSettingsTask.Wait();
+                _applicationSettings = getAppSettingsTask.Result;
                 // Only these properties are refreshed. The laboratory fields keep their bindings
                 // until they are next set.
                 OnPropertyChanged(() => EmailAddress);
