@@ -109,7 +109,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                 // enabled only when at least one template is still available.
                 if (SelectedPlateAdapter != null && SelectedPlateAdapter.Number != 255)
                 {
-                    return ViewableAvailablePlateTemplates != null && ViewableAvailablePlateTemplates.Count > 0 ? true : false;
+                    return ViewableAvailablePlateTemplates != null && ViewableAvailablePlateTemplates.Count > 0;
                 }
                 return false;
             }
@@ -265,10 +265,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                     .OrderBy(x => x.WellCount)
                     .ThenBy(x => x.Name);
 
-                foreach (var item in plateTemplates)
+                foreach (var theTemplate in plateTemplates)
                 {
-                    PlateTemplate theTemplate = item;
-
                     // With no selected adapter, or one whose PlateTemplates is null, nothing is
                     // added, so the available list stays empty.
                     if (SelectedPlateAdapter != null && SelectedPlateAdapter.PlateTemplates != null)
@@ -291,8 +289,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         void _settingsFacade_GetPlateTemplatesEvent(object sender, GenericEvent<IEnumerable<PlateTemplate>> e)
         {
-            IEnumerable<PlateTemplate> templates = null;
-            templates = e.Result;
+            IEnumerable<PlateTemplate> templates = e.Result;
 
             this.AllPlateTemplates.Clear();
             if (templates != null)
@@ -313,14 +310,13 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         void _settingsFacade_GetPlateAdaptersEvent(object sender, GenericEvent<IEnumerable<PlateAdapter>> e)
         {
-            IEnumerable<PlateAdapter> PlateAdapters = null;
-            PlateAdapters = e.Result;
+            IEnumerable<PlateAdapter> plateAdapters = e.Result;
 
             // A null result empties the adapter list.
             this.AllPlateAdapters.Clear();
-            if (PlateAdapters != null)
+            if (plateAdapters != null)
             {
-                foreach (var item in PlateAdapters.OrderBy(a => a.Number))
+                foreach (var item in plateAdapters.OrderBy(a => a.Number))
                 {
                     // Adapter numbers 255 and 333 are left out of the list, so they can never be
                     // selected on this screen; results are added in ascending Number order.
