@@ -98,7 +98,7 @@ namespace SettingsModule.Tests
         [Fact]
         public void AddedTemplateStartsFromTheDefaultsOfItsWellCountAndGetsAFreeName()
         {
-            var startingTemplates = _viewModel.DefaultValueProviderPlateTemplaModels.Count;
+            var startingTemplates = _viewModel.DefaultValueProviderPlateTemplateModels.Count;
             _viewModel.OpenAddPlateTemplateDialogCommand.Execute(null);
             var dialog = _dialogs.Single();
             Assert.Equal("New 96-well plate", dialog.EditedPlateTemplateName);
@@ -113,7 +113,7 @@ namespace SettingsModule.Tests
             Assert.Equal(384, added.WellCount);
             Assert.False(added.ReadOnly);
             Assert.Contains(_viewModel.AllPlateTemplateModels, t => t.Name == "96-well standard (2)");
-            Assert.Equal(startingTemplates, _viewModel.DefaultValueProviderPlateTemplaModels.Count);
+            Assert.Equal(startingTemplates, _viewModel.DefaultValueProviderPlateTemplateModels.Count);
         }
 
         [Fact]

@@ -171,9 +171,8 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                         EditedPlateTemplateModel.Id = Guid.NewGuid();
                         InitAvailableInstrumentTypes(_knownInstruments);
 
-                        var arrTypes = new List<InstrumentType>(found.InstrumentTypes);
-                        SelectedInstrumentTypes = arrTypes;
-                        }
+                        SelectedInstrumentTypes = new List<InstrumentType>(found.InstrumentTypes);
+                    }
                     else
                     {
                         EditedPlateTemplateModel.NumWells = value;
@@ -363,8 +362,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         public void _validationHandlerEngine_ViewModelPropertyValidated(object sender, PropertyValidationEvent e)
         {
-            string propName = e.PropertyName;
-            OnErrorsChanged(propName);
+            OnErrorsChanged(e.PropertyName);
         }
         #endregion
         #region Validation

@@ -31,7 +31,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 			// Handlers are attached before any request is sent, so replies from the facade are not
 			// missed.
 			_settingsFacade = settingsFacade;
-			DefaultValueProviderPlateTemplaModels = new List<PlateTemplateModel>();
+			DefaultValueProviderPlateTemplateModels = new List<PlateTemplateModel>();
 			InitFacadeEventHandlers();
 			InitAllPlateTemplates();
 
@@ -59,12 +59,12 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 				// A model without an Id opens no dialog.
 				if (EditedPlateTemplateModel.Id != null)
 				{
-					var ViewModelBase = new PlateTemplateDialogViewModel(_settingsFacade,
+					var dialogViewModel = new PlateTemplateDialogViewModel(_settingsFacade,
 						EditedPlateTemplateModel,
 						AllInstrumentTypes,
 						"edit",
 						processPlateTemplateModelAction);
-					openViewPlateTemplatePropertiesDialogAction(ViewModelBase);
+					openViewPlateTemplatePropertiesDialogAction(dialogViewModel);
 				}
 			});
 		
@@ -81,13 +81,13 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
 				if (EditedPlateTemplateModel.Id != null)
 				{
-					var ViewModelBase = new PlateTemplateDialogViewModel(_settingsFacade,
+					var dialogViewModel = new PlateTemplateDialogViewModel(_settingsFacade,
 						EditedPlateTemplateModel,
 						AllInstrumentTypes,
 						"add",
 						processPlateTemplateModelAction,
-						DefaultValueProviderPlateTemplaModels);
-					openViewPlateTemplatePropertiesDialogAction(ViewModelBase);
+						DefaultValueProviderPlateTemplateModels);
+					openViewPlateTemplatePropertiesDialogAction(dialogViewModel);
 				}
 			});
 
@@ -111,7 +111,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
 		public ObservableCollection<PlateTemplateModel> AllPlateTemplateModels { get; set; }
 
-		public List<PlateTemplateModel> DefaultValueProviderPlateTemplaModels { get; set; }
+		public List<PlateTemplateModel> DefaultValueProviderPlateTemplateModels { get; set; }
 
 		public List<InstrumentType> AllInstrumentTypes { get; set; }
 
@@ -343,8 +343,6 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
 		private void _settingsFacade_GetPlateTemplatesEvent(object sender, GenericEvent<IEnumerable<PlateTemplate>> e)
 		{
-			List<PlateTemplate> plateTemplates = null;
-
 			if (AllPlateTemplates != null)
 			{
 				AllPlateTemplates.Clear();
@@ -355,16 +353,15 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 				AllPlateTemplateModels.Clear();
 			}
 
-			DefaultValueProviderPlateTemplaModels.Clear();
+			DefaultValueProviderPlateTemplateModels.Clear();
 
-			PlateTemplateModel plateTemplateModel = null;
-			plateTemplates = e.Result as List<PlateTemplate>;
+			var plateTemplates = e.Result as List<PlateTemplate>;
 			if (plateTemplates != null)
 			{
 				foreach (var plateTemplate in plateTemplates)
 				{
 					AllPlateTemplates.Add(plateTemplate);
-					plateTemplateModel = new PlateTemplateModel(plateTemplate);
+					var plateTemplateModel = new PlateTemplateModel(plateTemplate);
 					AllPlateTemplateModels.Add(plateTemplateModel);
 
 					// Each default value provider adds a ready-made starting template for the add
@@ -380,7 +377,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 			// Sorting happens before filtering, so the list runs by well count and then by name,
 			// for example 96 before 384. Eppis and PCR templates are hidden here but stay in
 			// AllPlateTemplates, so name uniqueness is still checked against them.
-			var orderdAndFilteredPlateTemplateModels = new ObservableCollection<PlateTemplateModel>(
+			var orderedAndFilteredPlateTemplateModels = new ObservableCollection<PlateTemplateModel>(
 						AllPlateTemplateModels
 						.OrderBy(p => p.NumWells)
 						.ThenBy(p => p.Name)
@@ -390,7 +387,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 			// The ordered result is copied back into the same collection instance, so views bound
 			// to AllPlateTemplateModels keep their binding.
 			AllPlateTemplateModels.Clear();
-			foreach (var plateTemplateModelToAddAgain in orderdAndFilteredPlateTemplateModels)
+			foreach (var plateTemplateModelToAddAgain in orderedAndFilteredPlateTemplateModels)
 			{
 				AllPlateTemplateModels.Add(plateTemplateModelToAddAgain);
 			}
@@ -408,7 +405,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             newPlateTemplateModel.ReadOnly = false;
             newPlateTemplateModel.IsDefaultValueProvider = false;
             newPlateTemplateModel.IsFavorite = true;
-            DefaultValueProviderPlateTemplaModels.Add(newPlateTemplateModel);
+            DefaultValueProviderPlateTemplateModels.Add(newPlateTemplateModel);
 		}
 
 		private void ProcessPlateTemplate(PlateTemplateModel plateTemplateModel, string operation)
@@ -463,7 +460,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 		{
 			// The add dialog prefers a copy of the 96-well provider. Without one, the built-in
 			// fallback below is used, with 12 x 8 = 96 wells.
-			var plateTemplateModel96 = DefaultValueProviderPlateTemplaModels.FirstOrDefault(t => t.NumWells == 96);
+			var plateTemplateModel96 = DefaultValueProviderPlateTemplateModels.FirstOrDefault(t => t.NumWells == 96);
 
 			if (plateTemplateModel96 != null)
 			{
