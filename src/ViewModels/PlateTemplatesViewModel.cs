@@ -127,7 +127,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 					// The dialog edits a copy, so the listed item changes only after a save and
 					// the list refresh that follows. A null value is ignored, so clearing the
 					// selection keeps the last selected template.
-					EditedPlateTemplateModel = value.Copy(forReal: false);
+					EditedPlateTemplateModel = value.Copy(copyLists: false);
 
 					OnPropertyChanged();
 
@@ -400,7 +400,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 				return;
 			}
 	
-			var newPlateTemplateModel = defaultValueProviderModel.Copy(forReal: false);
+			var newPlateTemplateModel = defaultValueProviderModel.Copy(copyLists: false);
             newPlateTemplateModel.Name = "New " + defaultValueProviderModel.NumWells + "-well plate";
             newPlateTemplateModel.ReadOnly = false;
             newPlateTemplateModel.IsDefaultValueProvider = false;
@@ -464,7 +464,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
 			if (plateTemplateModel96 != null)
 			{
-				var plateTemplateModel = plateTemplateModel96.Copy(forReal: false);
+				var plateTemplateModel = plateTemplateModel96.Copy(copyLists: false);
 				plateTemplateModel.Id = Guid.NewGuid();
 				return plateTemplateModel;
 			}
