@@ -209,9 +209,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         public void _validationHandlerEngine_ViewModelPropertyValidated(object sender, PropertyValidationEvent e)
         {
-            var propertyName = e.PropertyName;
-
-            OnErrorsChanged(propertyName);
+            OnErrorsChanged(e.PropertyName);
         }
 
         public List<string> ValidateIsNonEmptyAlphaNumeric(string input, string propertyName)

@@ -169,13 +169,12 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         public void InitGetUserGroupsEventHandler()
         {
-            IEnumerable<UserGroup> userGroups = null;
             // Each result replaces the whole cached list, sorted by name; a null result leaves it
             // empty, which makes every name count as unique.
             _settingsFacade.GetUserGroupsEvent += (sender, theEvent) =>
                                                                 {
                                                                     _userGroups = new List<UserGroup>();
-                                                                    userGroups = theEvent.Result;
+                                                                    IEnumerable<UserGroup> userGroups = theEvent.Result;
 
                                                                     if (userGroups != null)
                                                                     {
@@ -191,8 +190,6 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         public void InitValidationHandlers()
         {
-            List<string> messages;
-
             _validationHandlerEngine = new ValidationHandlerEngine<string>(this);
             _validationHandlerEngine.ViewModelPropertyValidated += _validationHandlerEngine_ViewModelPropertyValidated;
 
@@ -200,7 +197,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             // messages or the uniqueness messages are shown, never both sets.
             _validationHandlerEngine.AddValidationHandler("UserGroupName", () =>
             {
-                messages = ValidateIsNonEmptyAlphaNumeric(UserGroupName, "UserGroupName");
+                var messages = ValidateIsNonEmptyAlphaNumeric(UserGroupName, "UserGroupName");
 
                 if (messages.Count == 0)
                 {
@@ -229,8 +226,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
         /// </summary>
         public void _validationHandlerEngine_ViewModelPropertyValidated(object sender, PropertyValidationEvent e)
         {
-            var propertyName = e.PropertyName;
-            OnErrorsChanged(propertyName);
+            OnErrorsChanged(e.PropertyName);
         }
 
 

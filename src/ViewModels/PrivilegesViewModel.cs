@@ -133,7 +133,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
                 		
                 // Login counts as already on only at exactly Enhanced; versions above Enhanced
                 // were rejected just above, so this compares against LabBook vs Enhanced only.
-                bool currentSetting = (_applicationSettings.ApplicationVersion == (int)ApplicationVersion.Enhanced) ? true : false;;
+                bool currentSetting = _applicationSettings.ApplicationVersion == (int)ApplicationVersion.Enhanced;
                 if (value != currentSetting)
                 {
                     // Only turning login on asks for confirmation; turning it off goes straight
@@ -552,13 +552,12 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
         private void _settingsFacade_GetUserGroupsEvent(object sender, GenericEvent<IEnumerable<UserGroup>> e)
         {
-            IEnumerable<UserGroup> allUserGroups = null;
             if (AllUserGroups != null)
             {
                 AllUserGroups.Clear();
             }
 
-            allUserGroups = e.Result;
+            IEnumerable<UserGroup> allUserGroups = e.Result;
 
             if (allUserGroups != null)
             {
@@ -583,10 +582,10 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             {
                 if (AllUserGroups != null && _toBeDeleted != null)
                 {
-                    var index = AllUserGroups.Where(ug => ug.Id == _toBeDeleted.Id).FirstOrDefault();
-                    if (index != null)
+                    var deletedUserGroup = AllUserGroups.Where(ug => ug.Id == _toBeDeleted.Id).FirstOrDefault();
+                    if (deletedUserGroup != null)
                     {
-                        AllUserGroups.Remove(index);
+                        AllUserGroups.Remove(deletedUserGroup);
                     }
                 }
                 // The selection is cleared after any successful removal, even when the removed

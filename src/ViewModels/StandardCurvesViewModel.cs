@@ -55,7 +55,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
 
             
 
-            DeleteCurveCommand = new RelayCommand(async _ => await DeleteStandarCurve(SelectedStandardCurveModel));
+            DeleteCurveCommand = new RelayCommand(async _ => await DeleteStandardCurve(SelectedStandardCurveModel));
             
         }
         public ObservableCollection<CurveModel> AllStandardCurveModels { get; set; }
@@ -128,9 +128,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             // The list is cleared before the null or empty check, so an empty or unexpected result
             // leaves the view with no curves.
             AllStandardCurveModels.Clear();
-            var curvesList = new List<Curve>();
-            
-            curvesList = e.Result as List<Curve>;
+            var curvesList = e.Result as List<Curve>;
             if(curvesList == null || curvesList.Count == 0)
                 return;
 
@@ -187,7 +185,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             return string.Empty;
         }
 
-        private async Task DeleteStandarCurve(Curve curve)
+        private async Task DeleteStandardCurve(Curve curve)
         {
             if(curve == null)
                 return;
