@@ -15,7 +15,7 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
         /// Cached copy of the view model's number formats; written back only when the view unloads,
         /// so edits do not reach it while the view is shown.
         /// </summary>
-        private NumberFormatSettingsViewModel _nvm;
+        private NumberFormatSettingsViewModel _numberFormatSettings;
 
         private int _photometricDataNumberFormat;
         private int _fluorometricDataNumberFormat;
@@ -26,8 +26,8 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
 
 
         /// <summary>
-        /// Parameterless constructor leaves _nvm null, so unloading such an instance throws in the
-        /// Unloaded handler.
+        /// Parameterless constructor leaves _numberFormatSettings null, so unloading such an instance
+        /// throws in the Unloaded handler.
         /// </summary>
         public ResultSettingsView()
         {
@@ -41,7 +41,7 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
         public  ResultSettingsView(App.WpfUI.Common.ViewModelBase viewModel) : this()
         {
             DataContext = viewModel;
-            _nvm = ((ResultSettingsViewModel)viewModel).NumberFormatSettings;
+            _numberFormatSettings = ((ResultSettingsViewModel)viewModel).NumberFormatSettings;
         }
 
         /// <summary>
@@ -50,12 +50,12 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
         /// </summary>
         private void ResultSettingsView_Unloaded(object sender, RoutedEventArgs e)
         {
-            _nvm.PhotometricDataNumberFormat = _photometricDataNumberFormat;
-            _nvm.FluorometricDataNumberFormat = _fluorometricDataNumberFormat;
-            _nvm.TrfDataNumberFormat = _trfDataNumberFormat;
-            _nvm.LuminescenceDataNumberFormat = _luminescenceDataNumberFormat;
-            _nvm.AlphaScreenDataNumberFormat = _alphaScreenDataNumberFormat;
-            _nvm.CalculatedDataNumberFormat = _calculatedDataNumberFormat;
+            _numberFormatSettings.PhotometricDataNumberFormat = _photometricDataNumberFormat;
+            _numberFormatSettings.FluorometricDataNumberFormat = _fluorometricDataNumberFormat;
+            _numberFormatSettings.TrfDataNumberFormat = _trfDataNumberFormat;
+            _numberFormatSettings.LuminescenceDataNumberFormat = _luminescenceDataNumberFormat;
+            _numberFormatSettings.AlphaScreenDataNumberFormat = _alphaScreenDataNumberFormat;
+            _numberFormatSettings.CalculatedDataNumberFormat = _calculatedDataNumberFormat;
         }
 
 

@@ -126,12 +126,12 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
 
                 if (canPass)
                 {
-                    int tml = value1.CompareTo(value2);
-                    if (tml < 0)
+                    int comparison = value1.CompareTo(value2);
+                    if (comparison < 0)
                     {
                         e.Result = -1;
                     }
-                    else if (tml > 0)
+                    else if (comparison > 0)
                     {
                         e.Result = 1;
                     }

@@ -60,15 +60,13 @@ namespace Brimerel.MIP.UI.SettingsModule.Views
 
         private void CreateLogPathInfo(string part1, string logPath, string part2)
         {
-            var processedLogPath = logPath;
-
-            var hlink = new Hyperlink(new Run(processedLogPath));
-            hlink.Click += LogPath_Hyperlink_Click;
+            var hyperlink = new Hyperlink(new Run(logPath));
+            hyperlink.Click += LogPath_Hyperlink_Click;
 
             var items = new Inline[]
             {
                 new Run(part1),
-                hlink,
+                hyperlink,
                 new Run(part2)
             };
 
