@@ -112,12 +112,9 @@ namespace Brimerel.MIP.UI.SettingsModule
 			});
 			// The shell calls back through these delegates for content, preloading and closing;
 			// they must be registered before base.Initialize.
-			Func<SettingsViewType, UserControl> contentSelector = this.GetView;
-			this.ModuleInfo.SetAction(contentSelector);
-			Func<IEnumerable<UserControl>> preloadAction = this.DoPreload;
-			this.ModuleInfo.SetPreLoadAction(preloadAction);
-			Func<Guid, bool> closeAction = this.CloseView;
-			this.ModuleInfo.SetCloseAction(closeAction);
+			this.ModuleInfo.SetAction(this.GetView);
+			this.ModuleInfo.SetPreLoadAction(this.DoPreload);
+			this.ModuleInfo.SetCloseAction(this.CloseView);
 
 			base.Initialize();
 		}

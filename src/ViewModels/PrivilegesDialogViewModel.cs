@@ -140,7 +140,7 @@ namespace Brimerel.MIP.UI.SettingsModule.ViewModels
             OnPropertyChanged(() => UserGroupName);
             OnPropertyChanged(() => IsUserGroupValid);
         }
-		#region IErrorNotifyDataInfo
+		#region INotifyDataErrorInfo
 
         public string ValidationErrorMessage
         {
